@@ -183,7 +183,7 @@ namespace ts_sectioner
             if (change_filename)
             {
                 string name = locus + Path.GetExtension(path);
-                return Path.GetDirectoryName(path) + "\\" +  name;
+                return Path.Combine(Path.GetDirectoryName(path), name);
             }
             else
             {
