@@ -55,6 +55,40 @@ namespace ts_sectioner
             writer.Close();
         }
 
+        public void excelFileSave(string xlsFileName, System.Data.DataTable table)
+        {
+            var workbook = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            var sheet = workbook.CreateSheet();
+            var header = sheet.CreateRow(0);
+
+            for (int i = 0; i < table.Columns.Count; i++)
+            {
+                header.CreateCell(i).SetCellValue(table.Columns[i].ColumnName);
+            }
+
+            for (int r = 0; r < table.Rows.Count; r++)
+            {
+                var sheetRow = sheet.CreateRow(r + 1);
+                for (int i = 0; i < table.Columns.Count; i++)
+                {
+                    object value = table.Rows[r][i];
+                    if (value is double || value is int)
+                    {
+                        sheetRow.CreateCell(i).SetCellValue(Convert.ToDouble(value));
+                    }
+                    else if (!Convert.IsDBNull(value))
+                    {
+                        sheetRow.CreateCell(i).SetCellValue(value.ToString());
+                    }
+                }
+            }
+
+            using (var stream = new FileStream(xlsFileName, FileMode.Create, FileAccess.Write))
+            {
+                workbook.Write(stream);
+            }
+        }
+
         private void releaseObject(object obj)
         {
             try
