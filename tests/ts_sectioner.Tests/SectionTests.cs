@@ -17,11 +17,13 @@ namespace ts_sectioner.Tests
             "5,101.7,201.8,10.8,FLR\n";
         private const string InFront = "6,101.1,200.6,11.0,PT\n";
 
-        private static DataTable Points(string content)
+        private static DataTable Points(string content, string stringPoints = "true")
         {
             Helpers.Setting("any_locus_name", "true");
+            Helpers.Setting("string_points", stringPoints);
+            DataTable points = FileFormatterTests.Read(Helpers.WriteFile("wall.csv", content));
             Helpers.Setting("string_points", "true");
-            return FileFormatterTests.Read(Helpers.WriteFile("wall.csv", content));
+            return points;
         }
 
         private static DataTable Grid(Form sectionForm)
@@ -95,10 +97,13 @@ namespace ts_sectioner.Tests
             }
         }
 
-        [Fact]
-        public void RefPointStandsAtTheFarthestPointAtTheMiddleElevation()
+        // with string_points "false" the edit table's Point column is an int column; the REF row keeps its name
+        [Theory]
+        [InlineData("true")]
+        [InlineData("false")]
+        public void RefPointStandsAtTheFarthestPointAtTheMiddleElevation(string stringPoints)
         {
-            DataTable section = Section(Points(string.Format(Wall, "BND", "WL")), false, true);
+            DataTable section = Section(Points(string.Format(Wall, "BND", "WL"), stringPoints), false, true);
 
             DataRow reference = section.Rows[section.Rows.Count - 1];
             Assert.Equal(new object[] { "REF", "REF POINT", "Ref(11.3)", 103.5, 204.2, 11.3 },

@@ -15,7 +15,9 @@ namespace ts_sectioner
 
         public Sections(DataTable table, bool mirror_section, bool find_ref)
         {
-            DataTable dtable = table.Copy();
+            DataTable dtable = table.Clone();
+            dtable.Columns["Point"].DataType = typeof(string);   // the REF row's name "Ref(...)" must fit
+            foreach (DataRow r in table.Rows) dtable.ImportRow(r);
 
             dtable.Columns.Remove("Date");
             dtable.Columns.Remove("Details");
