@@ -1,4 +1,5 @@
 using System.Configuration;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Xunit;
@@ -27,6 +28,14 @@ namespace ts_sectioner.Tests
             var shownAgain = new OptionsForm();
             Assert.Equal("none", Helpers.Get<Label>(shownAgain, "working_directory_label").Text);
             Assert.False(Helpers.Get<CheckBox>(shownAgain, "AcceptAnyLocusName").Checked);
+
+            // with no CustomSection in the file yet, the defaults are read and a setting is saved
+            XDocument fresh = XDocument.Load(file);
+            fresh.Descendants().Where(e => e.Name == "CustomSection" || (string)e.Attribute("name") == "CustomSection").Remove();
+            fresh.Save(file);
+            Assert.Equal("user", ConfigurationClass.GetCustomSectionString("directory_name"));
+            Helpers.Setting("directory_name", "none");
+            Assert.Equal("none", XDocument.Load(file).Root.Element("CustomSection").Attribute("directory_name").Value);
             Helpers.Setting("any_locus_name", "true");
         }
     }

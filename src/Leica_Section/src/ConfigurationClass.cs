@@ -154,8 +154,9 @@ namespace ts_sectioner
                     ConfigurationManager.OpenExeConfiguration(
                     ConfigurationUserLevel.None);
 
+                // a config file without the section yet gives the defaults
                 CustomSection Sttngs =
-                    configfile.GetSection("CustomSection") as CustomSection;
+                    configfile.GetSection("CustomSection") as CustomSection ?? new CustomSection();
 
 
                 switch (value_name)
@@ -201,6 +202,11 @@ namespace ts_sectioner
                 CustomSection Sttngs =
                     configfile.GetSection("CustomSection")
                     as CustomSection;
+                if (Sttngs == null)
+                {
+                    Sttngs = new CustomSection();
+                    configfile.Sections.Add("CustomSection", Sttngs);
+                }
 
                 switch (value_name)
                 {
