@@ -76,6 +76,20 @@ namespace ts_sectioner.Tests
             Assert.Equal(Stamp("2012-07-02T09:30:00"), jxl.Rows[0]["Date"]);
         }
 
+        // a LandXML point with no Z, time stamp, code or description
+        [Fact]
+        public void FieldsMissingFromALandXmlPointAreLeftEmpty()
+        {
+            Helpers.Setting("any_locus_name", "true");
+            Helpers.Setting("string_points", "true");
+
+            DataTable xml = Read(Helpers.WriteFile("leica.xml", LandXml.Substring(0, LandXml.IndexOf("  <CgPoint")) +
+                "  <CgPoint name=\"102\" oID=\"102\" role=\"measured\">2001.000 1001.000</CgPoint>\n </CgPoints>\n</LandXML>\n"));
+            DataRow point = xml.Rows[0];
+            Assert.Equal(new object[] { "102", 1001.0, 2001.0, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value },
+                new[] { point["Point"], point["X (Easting)"], point["Y (Northing)"], point["Z (Elevation)"], point["Date"], point["Code"], point["Details"] });
+        }
+
         [Fact]
         public void UnknownFileTypesAndMalformedLinesAreReported()
         {

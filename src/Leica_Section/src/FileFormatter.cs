@@ -165,7 +165,7 @@ namespace ts_sectioner
                         }
                         newRow["X (Easting)"] = row[1];                                                             //echo east, north, and heights
                         newRow["Y (Northing)"] = row[2];
-                        newRow["Z (Elevation)"] = row[3];
+                        newRow["Z (Elevation)"] = (object)row[3] ?? DBNull.Value;
                         if (row.Count() > 4)
                         {
                             newRow["Code"] = row[4];                                                //Echo Code and Details if necessary
