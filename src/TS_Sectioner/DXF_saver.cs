@@ -124,13 +124,13 @@ namespace ts_sectioner
             foreach (DataRow row in table.Rows)
             {
                 i++;
-                float x;
-                float y;
-                float z;
+                double x;
+                double y;
+                double z;
 
-                float.TryParse( row["X (Easting)"].ToString(), out x);
-                float.TryParse( row["Y (Northing)"].ToString(), out y);
-                float.TryParse( row["Z (Elevation)"].ToString(), out z);
+                double.TryParse( row["X (Easting)"].ToString(), out x);
+                double.TryParse( row["Y (Northing)"].ToString(), out y);
+                double.TryParse( row["Z (Elevation)"].ToString(), out z);
 
 
                 var center = new Vector3d(x, y, z);

@@ -69,6 +69,13 @@ namespace ts_sectioner.Tests
             Assert.Equal("(1000.125, 2000.25, 50.1)", texts["Text Coords"].First());
             Assert.Equal("trench", texts["Locus"].First());
             Assert.Contains(records, r => r[0] == "BLOCK" && r[2] == "Crossed_Diamond_10_1");
+
+            // grid coordinates keep their centimetres
+            string grid = Helpers.WriteFile("grid.csv", "1,654321.37,1234567.89,50.1,BND\n");
+            Edit(grid, form => Helpers.Click(form, "saveDXFButton"));
+            var point = Helpers.DxfRecords(Path.ChangeExtension(grid, ".dxf")).Single(r => r[0] == "POINT");
+            Assert.Equal(654321.37, double.Parse(point[10]), 3);
+            Assert.Equal(1234567.89, double.Parse(point[20]), 3);
         }
 
         [Fact]
