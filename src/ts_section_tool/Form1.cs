@@ -195,7 +195,7 @@ namespace ts_sectioner
                 int Left_or_Right = 1;  ///determines if graph paper goes up free panel 
                 Height = 2 * Height;   // seems to be a needed factor!!??
                 // Left
-                if ((Min_X - ref_X) > 0.0001f) //work out at runtime if take off to left or right side
+                if ((ref_X - Min_X) > 0.0001f) //work out at runtime if take off to left or right side
                 {
                     Left_or_Right = -1;
                     start = -(Width + Width / 2);

@@ -132,6 +132,10 @@ namespace ts_sectioner.Tests
             DataRow reference = section.Rows[section.Rows.Count - 1];
             var graphPaper = records.Single(r => r[0] == "INSERT" && r[8] == "GraphPaper");
             Assert.Equal(Value(reference, "X_proj"), double.Parse(graphPaper[10]), 6);
+            // the paper covers the section, which lies to the left of the REF point here
+            var paper = records.SkipWhile(r => r[0] != "BLOCK" || r[2] != "GraphPaper").TakeWhile(r => r[0] != "ENDBLK")
+                .Where(r => r[0] == "LINE").SelectMany(r => new[] { double.Parse(r[10]), double.Parse(r[11]) }).ToList();
+            Assert.All(section.Rows.Cast<DataRow>(), row => Assert.InRange(Value(row, "X_proj") - Value(reference, "X_proj"), paper.Min(), paper.Max()));
             var pointTexts = records.Where(r => r[0] == "TEXT" && r[8] == "$PROJ_Points").ToList();
             Assert.Equal(section.Rows.Count, pointTexts.Count);
             Assert.Equal(Value(reference, "Y_proj") + 0.7, double.Parse(pointTexts.Last()[20]), 4);
