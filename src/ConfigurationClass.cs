@@ -113,7 +113,7 @@ namespace ts_sectioner
         {
             try
             {
-                CustomSection Sttngs = new CustomSection();
+                CustomSection settings = new CustomSection();
 
                 // Get the current configuration file.
                 System.Configuration.Configuration configuration =
@@ -125,7 +125,7 @@ namespace ts_sectioner
                 // related target section in <configuration>.
                 if (configuration.Sections["CustomSection"] == null)
                 {
-                    configuration.Sections.Add("CustomSection", Sttngs);
+                    configuration.Sections.Add("CustomSection", settings);
                 }
 
                 int appcount = ConfigurationManager.AppSettings.Count;
@@ -133,7 +133,7 @@ namespace ts_sectioner
                 string value = DateTime.Now.ToLongDateString() + " " + DateTime.Now.ToLongTimeString();
 
                 configuration.AppSettings.Settings.Add(key, value);
-                Sttngs.SectionInformation.ForceSave = true;
+                settings.SectionInformation.ForceSave = true;
                 configuration.Save(ConfigurationSaveMode.Full);
             }
             catch (ConfigurationErrorsException err)
@@ -155,29 +155,29 @@ namespace ts_sectioner
                     ConfigurationUserLevel.None);
 
                 // a config file without the section yet gives the defaults
-                CustomSection Sttngs =
+                CustomSection settings =
                     configfile.GetSection("CustomSection") as CustomSection ?? new CustomSection();
 
 
                 switch (value_name)
                 {
                     case "directory_name":
-                        result = Sttngs.Directory_Name;
+                        result = settings.Directory_Name;
                         break;
                     case "area_name":
-                        result = Sttngs.Area_Name;
+                        result = settings.Area_Name;
                         break;
                     case "backup_directory_name":
-                        result = Sttngs.Backup_Directory_Name;
+                        result = settings.Backup_Directory_Name;
                         break;
                     case "filter_defaults_file":
-                        result = Sttngs.Filter_Defaults_File;
+                        result = settings.Filter_Defaults_File;
                         break;
                     case "string_points":
-                        result = Sttngs.String_Points;
+                        result = settings.String_Points;
                         break;
                     case "any_locus_name":
-                        result = Sttngs.Any_Locus_Name;
+                        result = settings.Any_Locus_Name;
                         break;
                     default:
                         result = "";
@@ -199,38 +199,38 @@ namespace ts_sectioner
                     ConfigurationManager.OpenExeConfiguration(
                         ConfigurationUserLevel.None);
 
-                CustomSection Sttngs =
+                CustomSection settings =
                     configfile.GetSection("CustomSection")
                     as CustomSection;
-                if (Sttngs == null)
+                if (settings == null)
                 {
-                    Sttngs = new CustomSection();
-                    configfile.Sections.Add("CustomSection", Sttngs);
+                    settings = new CustomSection();
+                    configfile.Sections.Add("CustomSection", settings);
                 }
 
                 switch (value_name)
                 {
                     case "directory_name":
-                        Sttngs.Directory_Name = new_value;
+                        settings.Directory_Name = new_value;
                         break;
                     case "area_name":
-                        Sttngs.Area_Name = new_value;
+                        settings.Area_Name = new_value;
                         break;
                     case "backup_directory_name":
-                        Sttngs.Backup_Directory_Name = new_value;
+                        settings.Backup_Directory_Name = new_value;
                         break;
                     case "filter_defaults_file":
-                        Sttngs.Filter_Defaults_File = new_value;
+                        settings.Filter_Defaults_File = new_value;
                         break;
                     case "string_points":
-                        Sttngs.String_Points = new_value;
+                        settings.String_Points = new_value;
                         break;
                     case "any_locus_name":
-                        Sttngs.Any_Locus_Name = new_value;
+                        settings.Any_Locus_Name = new_value;
                         break;
 
                 }
-                Sttngs.SectionInformation.ForceSave = true;
+                settings.SectionInformation.ForceSave = true;
                 configfile.Save(ConfigurationSaveMode.Full);
             }
 
