@@ -319,11 +319,11 @@ namespace ts_sectioner
 
 
             Line line = new Line(new Vector3d(start, z, end), new Vector3d(start, -z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-z, start, end), new Vector3d(z, start, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
 
@@ -336,33 +336,33 @@ namespace ts_sectioner
             var block = new Block("Crossed_Diamond_" + size.ToString() + "_" + color.ToString());
 
             float start = 0;
-            float end = (float)0;
+            float end = 0;
             float z = 0.01f;
             z *= size;
 
 
             Line line = new Line(new Vector3d(start, z, end), new Vector3d(start, -z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-z, start, end), new Vector3d(z, start, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(start, z, end), new Vector3d(z, start, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, start, end), new Vector3d(start, -z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(start, -z, end), new Vector3d(-z, start, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-z, start, end), new Vector3d(start, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             return block;
@@ -374,17 +374,17 @@ namespace ts_sectioner
             var block = new Block("Diagonal_Cross_" + size.ToString() + "_" + color.ToString());
 
             float end = 0;
-            float z = (float)( 0.01f );
+            float z = 0.01f;
 
             z *= size;
 
 
             Line line = new Line(new Vector3d(-z, -z, end), new Vector3d(z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
 
@@ -403,27 +403,27 @@ namespace ts_sectioner
 
 
             Line line = new Line(new Vector3d(-z, -z, end), new Vector3d(z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-z, -z, end), new Vector3d(-z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-z, z, end), new Vector3d(z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, z, end), new Vector3d(z, -z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, -z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
 
@@ -447,13 +447,13 @@ namespace ts_sectioner
 
 
             Circle circle = new Circle(new Vector3d(center, center, center), radius);
-            circle.Color.Index = (short)color;
+            circle.Color.Index = color;
             block.Entities.Add(circle);
 
 
 
             Point point = new Point(new Vector3d(center, center, center));
-            point.Color.Index = (short)color;
+            point.Color.Index = color;
             block.Entities.Add(point);
 
 
@@ -475,27 +475,27 @@ namespace ts_sectioner
             sin_theta *= size;
             
             Line line = new Line(new Vector3d(center, center, end), new Vector3d(center, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(center, center, end), new Vector3d(sin_theta, -sin_theta, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(center, center, end), new Vector3d(-sin_theta, -sin_theta, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(center, z, end), new Vector3d(sin_theta, -sin_theta, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(sin_theta, -sin_theta, end), new Vector3d(-sin_theta, -sin_theta, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-sin_theta, -sin_theta, end), new Vector3d(center, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             
@@ -514,11 +514,11 @@ namespace ts_sectioner
 
 
             Line line = new Line(new Vector3d(-z, -z, end), new Vector3d(z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-z, end, -z), new Vector3d(z, end, z));
@@ -542,19 +542,19 @@ namespace ts_sectioner
 
 
             line = new Line(new Vector3d(-z, -z, end), new Vector3d(-z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(-z, z, end), new Vector3d(z, z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, z, end), new Vector3d(z, -z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
             line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, -z, end));
-            line.Color.Index = (short)color;
+            line.Color.Index = color;
             block.Entities.Add(line);
 
 

@@ -98,7 +98,7 @@ namespace ts_sectioner
 
                 insert1 = new netDxf.Entities.Insert(blk, norigin);
                 insert1.Layer = new netDxf.Tables.Layer("$ORIG");
-                insert1.Layer.Color.Index = (short)1;
+                insert1.Layer.Color.Index = 1;
                 insert1.Layer.IsFrozen = true;
                 insert1.Layer.IsVisible = false;
                 dxf.AddEntity(insert1);
@@ -106,7 +106,7 @@ namespace ts_sectioner
                 string txtparam = dataRow["Z (Elevation)"].ToString();
                 tname = new netDxf.Entities.Text(txtparam, new netDxf.Vector3d(xmin, ymin - 0.7f, zmin), 3, style);
                 tname.Layer = new netDxf.Tables.Layer("$ORIG_Elevations");
-                tname.Layer.Color.Index = (short)(1);
+                tname.Layer.Color.Index = 1;
                 tname.Layer.IsVisible = false;
                 tname.Alignment = netDxf.TextAlignment.TopCenter;
                 dxf.AddEntity(tname);
@@ -114,7 +114,7 @@ namespace ts_sectioner
                 txtparam = dataRow["Point"].ToString();
                 tname = new netDxf.Entities.Text(txtparam, new netDxf.Vector3d(xmin, ymin + 0.7f, zmin), 3, style);
                 tname.Layer = new netDxf.Tables.Layer("$ORIG_Points");
-                tname.Layer.Color.Index = (short)(104);
+                tname.Layer.Color.Index = 104;
                 tname.Layer.IsVisible = false;
                 tname.Alignment = netDxf.TextAlignment.BottomCenter;
                 dxf.AddEntity(tname);
@@ -130,13 +130,13 @@ namespace ts_sectioner
                     insert1 = new netDxf.Entities.Insert(Cross(120, 7), npoint);
                 }
                 insert1.Layer = new netDxf.Tables.Layer("$PROJ");
-                insert1.Layer.Color.Index = (short)(7);
+                insert1.Layer.Color.Index = 7;
                 dxf.AddEntity(insert1);
                 // Print Point Name in Text above projected cross
                 txtparam = dataRow["Point"].ToString();
                 tname = new netDxf.Entities.Text(txtparam, new netDxf.Vector3d(xproj, yproj + 0.7f, zproj), 3, style);
                 tname.Layer = new netDxf.Tables.Layer("$PROJ_Points");
-                tname.Layer.Color.Index = (short)(7);
+                tname.Layer.Color.Index = 7;
                 tname.Layer.IsVisible = true;
                 tname.Alignment = netDxf.TextAlignment.BottomCenter;
                 dxf.AddEntity(tname);
