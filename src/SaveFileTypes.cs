@@ -310,19 +310,19 @@ namespace ts_sectioner
         {
             var block = new Block("Cross_" + size.ToString() + "_" + color.ToString());
 
-            float start = 0;
-            float end = 0;
-            float z = 0.01f;
+            float center = 0;
+            float depth = 0;
+            float mSize = 0.01f;
 
 
-            z *= size;
+            mSize *= size;
 
 
-            Line line = new Line(new Vector3d(start, z, end), new Vector3d(start, -z, end));
+            Line line = new Line(new Vector3d(center, mSize, depth), new Vector3d(center, -mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, start, end), new Vector3d(z, start, end));
+            line = new Line(new Vector3d(-mSize, center, depth), new Vector3d(mSize, center, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
@@ -335,33 +335,33 @@ namespace ts_sectioner
 
             var block = new Block("Crossed_Diamond_" + size.ToString() + "_" + color.ToString());
 
-            float start = 0;
-            float end = 0;
-            float z = 0.01f;
-            z *= size;
+            float center = 0;
+            float depth = 0;
+            float mSize = 0.01f;
+            mSize *= size;
 
 
-            Line line = new Line(new Vector3d(start, z, end), new Vector3d(start, -z, end));
+            Line line = new Line(new Vector3d(center, mSize, depth), new Vector3d(center, -mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, start, end), new Vector3d(z, start, end));
+            line = new Line(new Vector3d(-mSize, center, depth), new Vector3d(mSize, center, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(start, z, end), new Vector3d(z, start, end));
+            line = new Line(new Vector3d(center, mSize, depth), new Vector3d(mSize, center, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, start, end), new Vector3d(start, -z, end));
+            line = new Line(new Vector3d(mSize, center, depth), new Vector3d(center, -mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(start, -z, end), new Vector3d(-z, start, end));
+            line = new Line(new Vector3d(center, -mSize, depth), new Vector3d(-mSize, center, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, start, end), new Vector3d(start, z, end));
+            line = new Line(new Vector3d(-mSize, center, depth), new Vector3d(center, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
@@ -373,17 +373,17 @@ namespace ts_sectioner
 
             var block = new Block("Diagonal_Cross_" + size.ToString() + "_" + color.ToString());
 
-            float end = 0;
-            float z = 0.01f;
+            float depth = 0;
+            float mSize = 0.01f;
 
-            z *= size;
+            mSize *= size;
 
 
-            Line line = new Line(new Vector3d(-z, -z, end), new Vector3d(z, z, end));
+            Line line = new Line(new Vector3d(-mSize, -mSize, depth), new Vector3d(mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, z, end));
+            line = new Line(new Vector3d(mSize, -mSize, depth), new Vector3d(-mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
@@ -396,33 +396,33 @@ namespace ts_sectioner
 
             var block = new Block("Crossed_Box_" + size.ToString() + "_" + color.ToString());
 
-            float end = 0;
-            float z = 0.01f;
+            float depth = 0;
+            float mSize = 0.01f;
 
-            z *= size;
+            mSize *= size;
 
 
-            Line line = new Line(new Vector3d(-z, -z, end), new Vector3d(z, z, end));
+            Line line = new Line(new Vector3d(-mSize, -mSize, depth), new Vector3d(mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, z, end));
+            line = new Line(new Vector3d(mSize, -mSize, depth), new Vector3d(-mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, -z, end), new Vector3d(-z, z, end));
+            line = new Line(new Vector3d(-mSize, -mSize, depth), new Vector3d(-mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, z, end), new Vector3d(z, z, end));
+            line = new Line(new Vector3d(-mSize, mSize, depth), new Vector3d(mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, z, end), new Vector3d(z, -z, end));
+            line = new Line(new Vector3d(mSize, mSize, depth), new Vector3d(mSize, -mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, -z, end));
+            line = new Line(new Vector3d(mSize, -mSize, depth), new Vector3d(-mSize, -mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
@@ -465,36 +465,36 @@ namespace ts_sectioner
 
             var block = new Block("Crossed_Triangle_" + size.ToString() + "_" + color.ToString());
 
-            float z = 0.01f;
+            float mSize = 0.01f;
 
-            float sin_theta = z / (float)Math.Sqrt(2);
+            float sin_theta = mSize / (float)Math.Sqrt(2);
             float center = 0;
-            float end = 0;
+            float depth = 0;
 
-            z *= size;
+            mSize *= size;
             sin_theta *= size;
             
-            Line line = new Line(new Vector3d(center, center, end), new Vector3d(center, z, end));
+            Line line = new Line(new Vector3d(center, center, depth), new Vector3d(center, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(center, center, end), new Vector3d(sin_theta, -sin_theta, end));
+            line = new Line(new Vector3d(center, center, depth), new Vector3d(sin_theta, -sin_theta, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(center, center, end), new Vector3d(-sin_theta, -sin_theta, end));
+            line = new Line(new Vector3d(center, center, depth), new Vector3d(-sin_theta, -sin_theta, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(center, z, end), new Vector3d(sin_theta, -sin_theta, end));
+            line = new Line(new Vector3d(center, mSize, depth), new Vector3d(sin_theta, -sin_theta, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(sin_theta, -sin_theta, end), new Vector3d(-sin_theta, -sin_theta, end));
+            line = new Line(new Vector3d(sin_theta, -sin_theta, depth), new Vector3d(-sin_theta, -sin_theta, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-sin_theta, -sin_theta, end), new Vector3d(center, z, end));
+            line = new Line(new Vector3d(-sin_theta, -sin_theta, depth), new Vector3d(center, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
@@ -507,87 +507,87 @@ namespace ts_sectioner
 
             var block = new Block("Crossed_Box_with_Z_" + size.ToString() + "_" + color.ToString());
 
-            float end = 0;
-            float z = 0.01f;
+            float depth = 0;
+            float mSize = 0.01f;
 
-            z *= size;
+            mSize *= size;
 
 
-            Line line = new Line(new Vector3d(-z, -z, end), new Vector3d(z, z, end));
+            Line line = new Line(new Vector3d(-mSize, -mSize, depth), new Vector3d(mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, z, end));
+            line = new Line(new Vector3d(mSize, -mSize, depth), new Vector3d(-mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, end, -z), new Vector3d(z, end, z));
+            line = new Line(new Vector3d(-mSize, depth, -mSize), new Vector3d(mSize, depth, mSize));
             line.Color.Index = 3;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, end, -z), new Vector3d(-z, end, z));
+            line = new Line(new Vector3d(mSize, depth, -mSize), new Vector3d(-mSize, depth, mSize));
             line.Color.Index = 3;
             block.Entities.Add(line);
 
 
-            line = new Line(new Vector3d(end, -z, -z), new Vector3d(end, z, z));
+            line = new Line(new Vector3d(depth, -mSize, -mSize), new Vector3d(depth, mSize, mSize));
             line.Color.Index = 5;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(end, z, -z), new Vector3d(end, -z, z));
+            line = new Line(new Vector3d(depth, mSize, -mSize), new Vector3d(depth, -mSize, mSize));
             line.Color.Index = 5;
             block.Entities.Add(line);
 
 
 
 
-            line = new Line(new Vector3d(-z, -z, end), new Vector3d(-z, z, end));
+            line = new Line(new Vector3d(-mSize, -mSize, depth), new Vector3d(-mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, z, end), new Vector3d(z, z, end));
+            line = new Line(new Vector3d(-mSize, mSize, depth), new Vector3d(mSize, mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, z, end), new Vector3d(z, -z, end));
+            line = new Line(new Vector3d(mSize, mSize, depth), new Vector3d(mSize, -mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, -z, end), new Vector3d(-z, -z, end));
+            line = new Line(new Vector3d(mSize, -mSize, depth), new Vector3d(-mSize, -mSize, depth));
             line.Color.Index = color;
             block.Entities.Add(line);
 
 
-            line = new Line(new Vector3d(-z, end, -z), new Vector3d(-z, end, z));
+            line = new Line(new Vector3d(-mSize, depth, -mSize), new Vector3d(-mSize, depth, mSize));
             line.Color.Index = 3;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(-z, end, z), new Vector3d(z, end, z));
+            line = new Line(new Vector3d(-mSize, depth, mSize), new Vector3d(mSize, depth, mSize));
             line.Color.Index = 3;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, end, z), new Vector3d(z, end, -z));
+            line = new Line(new Vector3d(mSize, depth, mSize), new Vector3d(mSize, depth, -mSize));
             line.Color.Index = 3;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(z, end, -z), new Vector3d(-z, end, -z));
+            line = new Line(new Vector3d(mSize, depth, -mSize), new Vector3d(-mSize, depth, -mSize));
             line.Color.Index = 3;
             block.Entities.Add(line);
 
 
-            line = new Line(new Vector3d(end, -z, -z), new Vector3d(end, -z, z));
+            line = new Line(new Vector3d(depth, -mSize, -mSize), new Vector3d(depth, -mSize, mSize));
             line.Color.Index = 5;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(end, -z, z), new Vector3d(end, z, z));
+            line = new Line(new Vector3d(depth, -mSize, mSize), new Vector3d(depth, mSize, mSize));
             line.Color.Index = 5;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(end, z, z), new Vector3d(end, z, -z));
+            line = new Line(new Vector3d(depth, mSize, mSize), new Vector3d(depth, mSize, -mSize));
             line.Color.Index = 5;
             block.Entities.Add(line);
 
-            line = new Line(new Vector3d(end, z, -z), new Vector3d(end, -z, -z));
+            line = new Line(new Vector3d(depth, mSize, -mSize), new Vector3d(depth, -mSize, -mSize));
             line.Color.Index = 5;
             block.Entities.Add(line);
 
