@@ -413,11 +413,9 @@ namespace ts_sectioner
         private static string MakeFileNameFromLocus(string locus)
         {
             // regular locus from form XXXX/Q/YYY, locus from filename XXXXQYYY
-            string fileName = "";
             string[] splitName = locus.Split('/');
-            fileName = String.Join(null, splitName);
 
-            return fileName;
+            return String.Join(null, splitName);
         }
 
         public static bool CheckLocusFileName(string fname , ref string locus)
@@ -490,8 +488,7 @@ namespace ts_sectioner
 
         private static string ConverStringArrayToStringJoin(string[] array)
         {
-            string a = string.Join(":", array);
-            return a;
+            return string.Join(":", array);
         }
 
         public static bool IsNumeric(object Expression)

@@ -40,9 +40,7 @@ namespace ts_sectioner
             point[2] = this.Z;
             point[3] = this.W;
 
-            Matrix3 mat_operator = m;
-
-            new_point = mat_operator.VectorMultiply(point);
+            new_point = m.VectorMultiply(point);
 
             this.X = (new_point[0]);
             this.Y = (new_point[1]);
@@ -60,9 +58,7 @@ namespace ts_sectioner
             point[2] = this.Z;
             point[3] = this.W;
 
-            Matrix3 mat_operator = m;
-
-            new_point = mat_operator.VectorMultiply(point);
+            new_point = m.VectorMultiply(point);
 
             this.X = (new_point[0] / new_point[3]);
             this.Y = (new_point[1] / new_point[3]);

@@ -108,8 +108,7 @@ namespace ts_sectioner
         }
         private static string ConverStringArrayToStringJoin(string[] array)
         {
-            string result = string.Join(":", array);
-            return result;
+            return string.Join(":", array);
         }
 
         public void DXFFileSave(string dxfFileName, DataTable table)
@@ -119,11 +118,9 @@ namespace ts_sectioner
             TextStyle textStyle = new TextStyle("Standard", "Standard");
 
             Insert insert;
-            int i = 0;
 
             foreach (DataRow row in table.Rows)
             {
-                i++;
                 double x;
                 double y;
                 double z;

@@ -88,8 +88,7 @@ namespace ts_sectioner
 
             Point3 ptplane;
 
-            double[] pplane = new double[4];
-            pplane = CalculatePlane(dtable);
+            double[] pplane = CalculatePlane(dtable);
 
             if (pplane == null)
             {
